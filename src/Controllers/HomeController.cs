@@ -1,0 +1,195 @@
+using MvcApplication2.Models;
+using System.Web.Mvc;
+using System.Web.Script.Serialization;
+using System.Web.Security;
+using System.Linq;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Entity;
+using System;
+
+namespace MvcApplication2.Controllers
+{
+    public class HomeController : Controller
+    {
+        Database1Entities db = new Database1Entities();
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        [HttpPost]
+        public ActionResult Index(T1 userr)
+        {
+            if (IsValid(userr.UserName, userr.Password))
+            {
+                FormsAuthentication.SetAuthCookie(userr.UserName, false);
+                Session["User"] = userr.UserName;
+                return RedirectToAction("ViewPage1", "Home");
+            }
+            else
+            {
+                ModelState.AddModelError("", "Login details are wrong.");
+            }
+            return View(userr);
+        }
+
+        private bool IsValid(string username, string password)
+        {
+            bool IsValid = false;
+
+            using (Database1Entities db = new Database1Entities())
+            {
+                var user = db.T1.FirstOrDefault(u => u.UserName == username);
+
+                if (user != null && user.Password == password)
+                {
+                    IsValid = true;
+                }
+
+            }
+            return IsValid;
+        }
+
+        public ActionResult History(string id = null)
+        {
+            T2 myuri = db.T2.Find(id);
+            if (myuri == null)
+            {
+                return HttpNotFound();
+            }
+
+            return View(myuri);
+        }
+        
+        public ActionResult Locations()
+        {
+            var id = Request["u"];
+            var IMIE = from x in db.T3
+                    where x.CIMIE == id
+                       select x;
+            var list = new List<T3>();
+            foreach(T3 p in IMIE)
+            {
+                list.Add(new T3 { LAT = p.LAT, LONG = p.LONG });
+            }
+            
+            return Json(list);
+        }
+
+        public ActionResult ViewPage1(string searchString)
+        {
+            string user = (string)Session["User"];
+            var ss = from x in db.T2
+                     where x.UserName == user
+                     select x;
+            if (!String.IsNullOrEmpty(searchString))
+            {
+                ss = from y in db.T2
+                     where y.CNAME.ToUpper() == searchString.ToUpper() || y.IMIE.ToUpper() == searchString.ToUpper()
+                     select y;
+            }
+            var list = new List<T2>();
+            foreach (T2 p in ss)
+            {
+                list.Add(p);
+            }
+            return View(list);
+
+        }
+
+        public ActionResult signup()
+        {
+            return View("~/Views/Home/signup.cshtml");
+        }
+
+        [HttpPost]
+        public ActionResult signup(T1 student)
+        {
+            Session.Clear();
+            db.T1.Add(student);
+            db.SaveChanges();
+            return RedirectToAction("ViewPage1");
+        }
+
+        public ActionResult addMem()
+        {
+            return View("~/Views/Home/addMem.cshtml");
+        }
+
+        [HttpPost]
+        public ActionResult addMem(T2 student)
+        {   
+            student.UserName = (string)Session["User"];
+            db.T2.Add(student);
+            db.SaveChanges();
+            return RedirectToAction("ViewPage1");
+        }
+        
+        public ActionResult editMem(string id = null)
+        {
+            T2 myuri = db.T2.Find(id);
+            if (myuri == null)
+            {
+                return HttpNotFound();
+            }
+            return View(myuri);
+        }
+
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public ActionResult editMem(T2 student)
+        {
+            student.UserName = (string)Session["User"];
+            if (ModelState.IsValid)
+            {
+                student.UserName = (string)Session["User"];
+                db.Entry(student).State = EntityState.Modified;
+                student.UserName = (string)Session["User"];
+                db.SaveChanges();
+                return RedirectToAction("ViewPage1");
+            }
+            return View(student);
+        }
+
+        public ActionResult track()
+        {
+            return View("~/Views/Home/track.cshtml");
+        }
+
+        public ActionResult Delete(string id = null)
+        {   
+            T2 t2 = db.T2.Find(id);
+            if (t2 == null)
+            {
+                return HttpNotFound();
+            }
+            var t3 = (from x in db.T3
+                      where x.CIMIE == id
+                      select x).ToList();
+            foreach (T3 i in t3)
+                db.T3.Remove(i);
+
+                db.T2.Remove(t2);
+            db.SaveChanges();
+            return RedirectToAction("ViewPage1");
+        }
+
+        public ActionResult Logout()
+        {
+            FormsAuthentication.SignOut();
+            Session.Clear();
+            return RedirectToAction("Index", "Home");
+        }
+
+        public JsonResult CheckUserName()
+        {
+            string name = Request["UserName"];
+            T1 temp = db.T1.Find(name);
+            if (temp != null)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false, JsonRequestBehavior.AllowGet);
+        }
+    }
+}

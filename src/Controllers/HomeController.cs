@@ -1,6 +1,7 @@
 using MvcApplication2.Models;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
+using System.Web.Helpers;
 using System.Web.Security;
 using System.Linq;
 using System.Collections.Generic;
@@ -42,7 +43,7 @@ namespace MvcApplication2.Controllers
             {
                 var user = db.T1.FirstOrDefault(u => u.UserName == username);
 
-                if (user != null && user.Password == password)
+                if (user != null && Crypto.VerifyHashedPassword(user.Password, password ?? ""))
                 {
                     IsValid = true;
                 }
@@ -54,7 +55,7 @@ namespace MvcApplication2.Controllers
         public ActionResult History(string id = null)
         {
             T2 myuri = db.T2.Find(id);
-            if (myuri == null)
+            if (myuri == null || myuri.UserName != (string)Session["User"])
             {
                 return HttpNotFound();
             }
@@ -65,8 +66,9 @@ namespace MvcApplication2.Controllers
         public ActionResult Locations()
         {
             var id = Request["u"];
+            string user = (string)Session["User"];
             var IMIE = from x in db.T3
-                    where x.CIMIE == id
+                    where x.CIMIE == id && x.T2.UserName == user
                        select x;
             var list = new List<T3>();
             foreach(T3 p in IMIE)
@@ -86,7 +88,7 @@ namespace MvcApplication2.Controllers
             if (!String.IsNullOrEmpty(searchString))
             {
                 ss = from y in db.T2
-                     where y.CNAME.ToUpper() == searchString.ToUpper() || y.IMIE.ToUpper() == searchString.ToUpper()
+                     where y.UserName == user && (y.CNAME.ToUpper() == searchString.ToUpper() || y.IMIE.ToUpper() == searchString.ToUpper())
                      select y;
             }
             var list = new List<T2>();
@@ -107,6 +109,7 @@ namespace MvcApplication2.Controllers
         public ActionResult signup(T1 student)
         {
             Session.Clear();
+            student.Password = Crypto.HashPassword(student.Password ?? "");
             db.T1.Add(student);
             db.SaveChanges();
             return RedirectToAction("ViewPage1");
@@ -129,7 +132,7 @@ namespace MvcApplication2.Controllers
         public ActionResult editMem(string id = null)
         {
             T2 myuri = db.T2.Find(id);
-            if (myuri == null)
+            if (myuri == null || myuri.UserName != (string)Session["User"])
             {
                 return HttpNotFound();
             }
@@ -141,7 +144,7 @@ namespace MvcApplication2.Controllers
         public ActionResult editMem(T2 student)
         {
             student.UserName = (string)Session["User"];
-            if (ModelState.IsValid)
+            if (ModelState.IsValid && db.T2.Any(x => x.IMIE == student.IMIE && x.UserName == student.UserName))
             {
                 student.UserName = (string)Session["User"];
                 db.Entry(student).State = EntityState.Modified;
@@ -157,10 +160,12 @@ namespace MvcApplication2.Controllers
             return View("~/Views/Home/track.cshtml");
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(string id = null)
         {   
             T2 t2 = db.T2.Find(id);
-            if (t2 == null)
+            if (t2 == null || t2.UserName != (string)Session["User"])
             {
                 return HttpNotFound();
             }

@@ -20,24 +20,24 @@ namespace MvcApplication2.Controllers
         }
 
         [HttpPost]
-        public ActionResult Index(T1 userr)
+        public ActionResult Index(T1 user)
         {
-            if (IsValid(userr.UserName, userr.Password))
+            if (IsValid(user.UserName, user.Password))
             {
-                FormsAuthentication.SetAuthCookie(userr.UserName, false);
-                Session["User"] = userr.UserName;
+                FormsAuthentication.SetAuthCookie(user.UserName, false);
+                Session["User"] = user.UserName;
                 return RedirectToAction("ViewPage1", "Home");
             }
             else
             {
                 ModelState.AddModelError("", "Login details are wrong.");
             }
-            return View(userr);
+            return View(user);
         }
 
         private bool IsValid(string username, string password)
         {
-            bool IsValid = false;
+            bool isValid = false;
 
             using (Database1Entities db = new Database1Entities())
             {
@@ -45,33 +45,33 @@ namespace MvcApplication2.Controllers
 
                 if (user != null && Crypto.VerifyHashedPassword(user.Password, password ?? ""))
                 {
-                    IsValid = true;
+                    isValid = true;
                 }
 
             }
-            return IsValid;
+            return isValid;
         }
 
         public ActionResult History(string id = null)
         {
-            T2 myuri = db.T2.Find(id);
-            if (myuri == null || myuri.UserName != (string)Session["User"])
+            T2 member = db.T2.Find(id);
+            if (member == null || member.UserName != (string)Session["User"])
             {
                 return HttpNotFound();
             }
 
-            return View(myuri);
+            return View(member);
         }
         
         public ActionResult Locations()
         {
             var id = Request["u"];
             string user = (string)Session["User"];
-            var IMIE = from x in db.T3
+            var points = from x in db.T3
                     where x.CIMIE == id && x.T2.UserName == user
                        select x;
             var list = new List<T3>();
-            foreach(T3 p in IMIE)
+            foreach(T3 p in points)
             {
                 list.Add(new T3 { LAT = p.LAT, LONG = p.LONG });
             }
@@ -82,17 +82,17 @@ namespace MvcApplication2.Controllers
         public ActionResult ViewPage1(string searchString)
         {
             string user = (string)Session["User"];
-            var ss = from x in db.T2
+            var members = from x in db.T2
                      where x.UserName == user
                      select x;
             if (!String.IsNullOrEmpty(searchString))
             {
-                ss = from y in db.T2
+                members = from y in db.T2
                      where y.UserName == user && (y.CNAME.ToUpper() == searchString.ToUpper() || y.IMIE.ToUpper() == searchString.ToUpper())
                      select y;
             }
             var list = new List<T2>();
-            foreach (T2 p in ss)
+            foreach (T2 p in members)
             {
                 list.Add(p);
             }
@@ -106,11 +106,11 @@ namespace MvcApplication2.Controllers
         }
 
         [HttpPost]
-        public ActionResult signup(T1 student)
+        public ActionResult signup(T1 user)
         {
             Session.Clear();
-            student.Password = Crypto.HashPassword(student.Password ?? "");
-            db.T1.Add(student);
+            user.Password = Crypto.HashPassword(user.Password ?? "");
+            db.T1.Add(user);
             db.SaveChanges();
             return RedirectToAction("ViewPage1");
         }
@@ -121,38 +121,38 @@ namespace MvcApplication2.Controllers
         }
 
         [HttpPost]
-        public ActionResult addMem(T2 student)
+        public ActionResult addMem(T2 member)
         {   
-            student.UserName = (string)Session["User"];
-            db.T2.Add(student);
+            member.UserName = (string)Session["User"];
+            db.T2.Add(member);
             db.SaveChanges();
             return RedirectToAction("ViewPage1");
         }
         
         public ActionResult editMem(string id = null)
         {
-            T2 myuri = db.T2.Find(id);
-            if (myuri == null || myuri.UserName != (string)Session["User"])
+            T2 member = db.T2.Find(id);
+            if (member == null || member.UserName != (string)Session["User"])
             {
                 return HttpNotFound();
             }
-            return View(myuri);
+            return View(member);
         }
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult editMem(T2 student)
+        public ActionResult editMem(T2 member)
         {
-            student.UserName = (string)Session["User"];
-            if (ModelState.IsValid && db.T2.Any(x => x.IMIE == student.IMIE && x.UserName == student.UserName))
+            member.UserName = (string)Session["User"];
+            if (ModelState.IsValid && db.T2.Any(x => x.IMIE == member.IMIE && x.UserName == member.UserName))
             {
-                student.UserName = (string)Session["User"];
-                db.Entry(student).State = EntityState.Modified;
-                student.UserName = (string)Session["User"];
+                member.UserName = (string)Session["User"];
+                db.Entry(member).State = EntityState.Modified;
+                member.UserName = (string)Session["User"];
                 db.SaveChanges();
                 return RedirectToAction("ViewPage1");
             }
-            return View(student);
+            return View(member);
         }
 
         public ActionResult track()
@@ -190,8 +190,8 @@ namespace MvcApplication2.Controllers
         public JsonResult CheckUserName()
         {
             string name = Request["UserName"];
-            T1 temp = db.T1.Find(name);
-            if (temp != null)
+            T1 user = db.T1.Find(name);
+            if (user != null)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
                 return Json(false, JsonRequestBehavior.AllowGet);

@@ -146,9 +146,7 @@ namespace MvcApplication2.Controllers
             member.UserName = (string)Session["User"];
             if (ModelState.IsValid && db.T2.Any(x => x.IMIE == member.IMIE && x.UserName == member.UserName))
             {
-                member.UserName = (string)Session["User"];
                 db.Entry(member).State = EntityState.Modified;
-                member.UserName = (string)Session["User"];
                 db.SaveChanges();
                 return RedirectToAction("ViewPage1");
             }
@@ -175,7 +173,7 @@ namespace MvcApplication2.Controllers
             foreach (T3 i in t3)
                 db.T3.Remove(i);
 
-                db.T2.Remove(t2);
+            db.T2.Remove(t2);
             db.SaveChanges();
             return RedirectToAction("ViewPage1");
         }

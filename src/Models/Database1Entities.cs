@@ -34,8 +34,7 @@ namespace MvcApplication2.Models
             {
                 var outputMsg = string.Join("; ", dbEx.EntityValidationErrors.SelectMany(x => x.ValidationErrors).Select(x => x.ErrorMessage));
 
-                var fail = new DbEntityValidationException(dbEx.Message + " The validation errors are: " + outputMsg, dbEx.EntityValidationErrors);
-                throw fail;
+                throw new DbEntityValidationException(dbEx.Message + " The validation errors are: " + outputMsg, dbEx.EntityValidationErrors);
             }
 
         }
